@@ -59,5 +59,16 @@ namespace AvlF8101.Tests
                 Assert.Empty(line.Scripts);
             }
         }
+
+        [Fact]
+        public void StrayTailBeforeAFrameStillGivesItsTextAndPosition()
+        {
+            using (var line = new RadioLine())
+            {
+                line.SendFromRadio(Encoding.ASCII.GetBytes("zz\x03\x02NTF,SEL,RXMSG,POS,X,4321,3500.00N,13900.00E\x03"));
+                Assert.Equal("NTF,SEL,RXMSG,POS,X,4321,3500.00N,13900.00E", line.Avl.Log);
+                Assert.Equal(new object[] { "4321", 35.0, 139.0 }, (object[])Assert.Single(line.Scripts)[1]);
+            }
+        }
     }
 }

@@ -44,7 +44,7 @@ namespace AvlF8101.F8101
         private string AnalyzeText()
         {
             int start = ReceiveBuffer.IndexOf(0x02);
-            int end = ReceiveBuffer.IndexOf(0x03);
+            int end = ReceiveBuffer.IndexOf(0x03, start + 1);
             // Returns null when no STX exists, no ETX follows it, or the frame is empty; the bytes
             // stay buffered for the next call.
             if (start < 0 || end <= start + 1) return null;
