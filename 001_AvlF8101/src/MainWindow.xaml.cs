@@ -15,6 +15,8 @@ namespace AvlF8101
         public MainWindow()
         {
             InitializeComponent();
+            // The map page lies beside the exe.
+            DataContext = new MainWindowViewModel(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "map.html"), InvokeScript);
             _avl = new Avl(DispatchInvokeScript, DispatchInvokeMessageBox);
             _logWindow = new LogWindow {DataContext = _avl };
             _logWindow.Show();
