@@ -12,7 +12,7 @@ namespace AvlF8101
 		/// </summary>
 		public CivWindow()
 		{
-			// This window has no controls or behaviour of its own.
+			// The controls are bound to the Avl given as DataContext; the window has no behaviour of its own.
 			InitializeComponent();
 		}
 	}
