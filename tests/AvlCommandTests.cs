@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AvlF8101.F8101;
 using Xunit;
@@ -86,17 +87,15 @@ namespace AvlF8101.Tests
         [Fact]
         public void PortErrorsReachTheMessageHandler()
         {
-            using (var line = new RadioLine())
-            {
-                var avl = line.NewAvl();
-                avl.Port = "/nonexistent/tty";
-                avl.Open();
-                Assert.False(avl.IsOpen);
-                Assert.Single(line.Messages);
+            var messages = new List<string>();
+            var avl = new Avl((name, args) => { }, messages.Add);
+            avl.Port = "/nonexistent/tty";
+            avl.Open();
+            Assert.False(avl.IsOpen);
+            Assert.Single(messages);
 
-                line.NewAvl().SelectChannelCommand.Execute(null);
-                Assert.Equal(2, line.Messages.Count);
-            }
+            new Avl((name, args) => { }, messages.Add).SelectChannelCommand.Execute(null);
+            Assert.Equal(2, messages.Count);
         }
 
         [Fact]

@@ -31,16 +31,11 @@ namespace AvlF8101.Tests
                 "pty,raw,echo=0,link=" + com + " pty,raw,echo=0,link=" + radio) { UseShellExecute = false });
             for (int i = 0; i < 500 && !(File.Exists(com) && File.Exists(radio)); i++) Thread.Sleep(10);
 
-            Avl = NewAvl();
+            Avl = new Avl((name, args) => Scripts.Add(new object[] { name, args }), Messages.Add);
             Avl.Port = com;
             Avl.Open();
             _radio = new SerialPort(radio, 38400, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 };
             _radio.Open();
-        }
-
-        public Avl NewAvl()
-        {
-            return new Avl((name, args) => Scripts.Add(new object[] { name, args }), Messages.Add);
         }
 
         /// <summary>
