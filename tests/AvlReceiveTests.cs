@@ -22,6 +22,10 @@ namespace AvlF8101.Tests
                 line.SendFromRadio(Encoding.ASCII.GetBytes("\x02" + "D\x03\x02" + "E\x03"));
                 Assert.Equal("ABCDE", line.Avl.Log);
 
+                line.SendFromRadio(Encoding.ASCII.GetBytes("\x02\x03"));
+                line.SendFromRadio(Frame("F"));
+                Assert.Equal("ABCDEF", line.Avl.Log);
+
                 line.Avl.ClearLogCommand.Execute(null);
                 Assert.Equal("", line.Avl.Log);
             }

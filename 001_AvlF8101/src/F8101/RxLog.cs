@@ -45,9 +45,9 @@ namespace AvlF8101.F8101
         {
             int start = ReceiveBuffer.IndexOf(0x02);
             int end = ReceiveBuffer.IndexOf(0x03, start + 1);
-            // Returns null when no STX exists, no ETX follows it, or the frame is empty; the bytes
-            // stay buffered for the next call.
-            if (start < 0 || end <= start + 1) return null;
+            // Returns null when no STX exists or no ETX follows it; the bytes stay buffered for the
+            // next call. An empty frame gives an empty text.
+            if (start < 0 || end < 0) return null;
 
             string text = Encoding.ASCII.GetString(ReceiveBuffer.GetRange(start + 1, end - start - 1).ToArray());
             // Removes through the ETX, discarding any bytes before the STX as well.
