@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using Xunit;
 
@@ -34,12 +35,22 @@ namespace AvlF8101.Tests
         [Fact]
         public void PositionReportMovesTheMarkerInDecimalDegrees()
         {
-            using (var line = new RadioLine())
+            // The radio writes a decimal point whatever the culture the program runs under.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                line.SendFromRadio(Frame("NTF,SEL,RXMSG,POS,X,1234,3530.00N,13945.00E"));
-                var script = Assert.Single(line.Scripts);
-                Assert.Equal("moveMarker", script[0]);
-                Assert.Equal(new object[] { "1234", 35.5, 139.75 }, (object[])script[1]);
+                using (var line = new RadioLine())
+                {
+                    line.SendFromRadio(Frame("NTF,SEL,RXMSG,POS,X,1234,3530.00N,13945.00E"));
+                    var script = Assert.Single(line.Scripts);
+                    Assert.Equal("moveMarker", script[0]);
+                    Assert.Equal(new object[] { "1234", 35.5, 139.75 }, (object[])script[1]);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

@@ -76,9 +76,8 @@ namespace AvlF8101
 
         private string ddToDmm(string position)
         {
-            double position_f = double.Parse(position);
+            double position_f = double.Parse(position, System.Globalization.CultureInfo.InvariantCulture);
             // Packs degrees and minutes into one number: 35.5 becomes 35*100 + 0.5*60 = 3530.
-            // double.Parse uses the current culture.
             return ((int)position_f * 100 + (position_f % 1.0f * 60.0f)).ToString();
         }
 

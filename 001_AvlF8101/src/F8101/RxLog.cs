@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -82,7 +83,7 @@ namespace AvlF8101.F8101
             }
 
             // Throws when the text has neither letter, since Substring gets index -1.
-            double value = double.Parse(text.Substring(0, index));
+            double value = double.Parse(text.Substring(0, index), CultureInfo.InvariantCulture);
             return inv ? value * -1 : value;
         }
 
@@ -97,7 +98,7 @@ namespace AvlF8101.F8101
                 inv = true;
             }
 
-            double value = double.Parse(text.Substring(0, index));
+            double value = double.Parse(text.Substring(0, index), CultureInfo.InvariantCulture);
             return inv ? value * -1 : value;
         }
     }
