@@ -23,7 +23,7 @@ namespace AvlF8101
 
             MapHost = new MapHost();
             // An empty id is sent when nothing is selected.
-            _showMarkerCommand = new DelegateCommand(() => _invokeScript("showMarker", new object[] { getCurrentId() }));
+            _showMarkerCommand = new DelegateCommand(() => _invokeScript("showMarker", getCurrentId()));
         }
 
         public System.Windows.Input.ICommand ShowMarkerCommand { get { return _showMarkerCommand; } }
@@ -33,7 +33,7 @@ namespace AvlF8101
 
         private string getCurrentId()
         {
-            if ((MapHost.SelectedMarker) == null) return "";
+            if (MapHost.SelectedMarker == null) return "";
             return MapHost.SelectedMarker.Id;
         }
     }
@@ -76,9 +76,9 @@ namespace AvlF8101
 
         private string ddToDmm(string position)
         {
-            double position_f = double.Parse(position, System.Globalization.CultureInfo.InvariantCulture);
+            double degrees = double.Parse(position, System.Globalization.CultureInfo.InvariantCulture);
             // Packs degrees and minutes into one number: 35.5 becomes 35*100 + 0.5*60 = 3530.
-            return ((int)position_f * 100 + (position_f % 1.0f * 60.0f)).ToString();
+            return ((int)degrees * 100 + (degrees % 1.0 * 60.0)).ToString();
         }
 
         public Marker SelectedMarker
